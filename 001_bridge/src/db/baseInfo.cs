@@ -1,0 +1,10 @@
+namespace bridge.db
+{
+	public class BaseInfo
+	{
+		/// <summary>
+		/// Null unless a caller supplies an explanation for the entry.
+		/// </summary>
+		public string Explanation = null;
+	}
+}

@@ -1,0 +1,16 @@
+using bridge.core;
+
+namespace bridge.db
+{
+	public class BidInfo : BaseInfo
+	{
+		public BidsEnum Bid;
+
+		public override string ToString()
+		{
+			// Displays the bid without its enum prefix letter.
+			return bridge.core.BidHelpers.bid2String(Bid);
+		}
+
+	}
+}
