@@ -125,7 +125,7 @@ namespace bridge.ui
 				tmp = tmp.HandOnLeft;
             }
 			// Returns -1 unless the bidding ended normally.
-			if(rc != AddBidResultEnum.Bidding_done)
+			if(rc != AddBidResultEnum.Completed)
 				return (BidsEnum) (-1);
 			return finalContract;
         }
@@ -141,7 +141,7 @@ namespace bridge.ui
 					return logger;
 
 				String filename = Path.Combine(CeUtil.getSpecialFolderPath
-					(CeUtil.SpecialFolderEnum.My_Documents), "Brivalio Bridge Log.txt");
+					(CeUtil.SpecialFolderEnum.PERSONAL), "Brivalio Bridge Log.txt");
 			    logger = new StreamWriter(filename, true);
 				logger.Write("\n");
 				logger.Write("\n#{0}", DateTime.Now);
@@ -177,7 +177,7 @@ namespace bridge.ui
             Game currentGame = App.CurrentGame;
             PositionEnum dealer = currentGame.Dealer;
 
-            if(dealer == PositionEnum.None)
+            if(dealer == PositionEnum.NotSet)
                 dealer = PositionEnum.North;
 
             TeamEnum vul = currentGame.Vulnerability;

@@ -9,7 +9,6 @@ using melsatix.ui;
 
 using bridge.db;
 using bridge.core;
-using bridge.game.classic;
 using bridge.idiot;
 
 namespace bridge.ui
@@ -87,16 +86,16 @@ namespace bridge.ui
 			
 			bool fSetWin = false;
 			// Passed-out and ended auctions disable the call buttons and turn Abort into Close;
-			// Normal leaves them as they are.
+			// Continue leaves them as they are.
 			if (br==AddBidResultEnum.InvalidBid)
 			{
 				MessageBox.Show("Invalid bid!");
 			}
-			if (br==AddBidResultEnum.GameEnded)
+			if (br==AddBidResultEnum.Completed)
 			{
 				fSetWin = true;
 			}
-			if (br==AddBidResultEnum.Normal)
+			if (br==AddBidResultEnum.Continue)
 			{
 				fSetWin = false;
 			}
@@ -154,7 +153,7 @@ namespace bridge.ui
 			// again.
 			curHand = curHand.HandOnLeft;
 			// update the amount to top of the next to bid
-			if (be >= BidsEnum.Club1 && be < BidsEnum.BidAllPassed)
+			if (be >= BidsEnum.I1c && be <= BidsEnum.I7NT)
 			{
 				int ns = BidHelpers.bidLevel(be);
 				SuitEnum s = BidHelpers.trumpSuit(be);
@@ -162,7 +161,7 @@ namespace bridge.ui
 				// After a suit call the spinner stays at that level, since a higher suit can still
 				// be called there; after NT the next legal call is one level up, e.g. 2NT leaves
 				// it at 3.
-				if (s == SuitEnum.NT)
+				if (s == SuitEnum.NoTrump)
 					ns ++; // show next level For NT
 				
 				nudLevel.Value = ns;
@@ -172,7 +171,7 @@ namespace bridge.ui
 			Application.DoEvents();
 			// An invalid call also returns false, so the computer loop stops instead of repeating
 			// the same call.
-			return br == AddBidResultEnum.Normal;
+			return br == AddBidResultEnum.Continue;
 		}
 		private void recordUserBid(BidsEnum be)
 		{
@@ -393,12 +392,12 @@ namespace bridge.ui
 		}
 		private void btDouble_Click(object sender, System.EventArgs e)
 		{
-			recordUserBid(BidsEnum.Double);
+			recordUserBid(BidsEnum.X);
 		}
 
 		private void btRedouble_Click(object sender, System.EventArgs e)
 		{
-			recordUserBid(BidsEnum.ReDouble);
+			recordUserBid(BidsEnum.XX);
 		}
 
 		private void btClubs_Click(object sender, System.EventArgs e)
@@ -432,7 +431,7 @@ namespace bridge.ui
 
 		private void btNT_Click(object sender, System.EventArgs e)
 		{
-			BidsEnum bid = BidHelpers.makeBid(Convert.ToInt32(nudLevel.Value), SuitEnum.NT);
+			BidsEnum bid = BidHelpers.makeBid(Convert.ToInt32(nudLevel.Value), SuitEnum.NoTrump);
 			recordUserBid(bid);
 
 		}

@@ -7,7 +7,6 @@ using melsatix.ui;
 
 using bridge.core;
 using bridge.db;
-using bridge.game.classic;
 
 
 namespace bridge.ui

@@ -49,7 +49,7 @@ namespace bridge.ui
 			get 
 			{
 				if(App.CurrentGame == null)
-					return GameStateEnum.NewDeal;
+					return GameStateEnum.None;
 				return App.CurrentGame.State;
 			}
 			set
@@ -92,7 +92,7 @@ namespace bridge.ui
                 new EventHandler(viewInfoClick), l_icon, tbMain);
 
 			// Set before the Extra items are added, so their popup handler sees a defined state.
-			appState = GameStateEnum.NewDeal;
+			appState = GameStateEnum.None;
 
             ciRebid = CmdItem.add(miView, "Rebid", new EventHandler(doRebid));
             ciReplay = CmdItem.add(miView, "Replay", new EventHandler(doReplay));
@@ -163,7 +163,7 @@ namespace bridge.ui
 
 			App.CurrentGame.Bids = dg.Bids;
 			game = App.CurrentGame;
-			if(game.State == GameStateEnum.Playing)
+			if(game.State == GameStateEnum.BidFinished)
 			{
 				AutoPlay = fAuto;
 				playToHuman();
@@ -313,12 +313,12 @@ namespace bridge.ui
 		/// </summary>
 		private SuitEnum getSuitForPosition(int pos)
 		{
-			SuitEnum res = SuitEnum.C;
+			SuitEnum res = SuitEnum.Clubs;
 			switch(pos)
 			{
-				case 0 : res = SuitEnum.S; break;
-				case 1 : res = SuitEnum.H; break;
-				case 3 : res = SuitEnum.D; break;
+				case 0 : res = SuitEnum.Spades; break;
+				case 1 : res = SuitEnum.Hearts; break;
+				case 3 : res = SuitEnum.Diamonds; break;
 			}
 
 			return res;
@@ -336,15 +336,15 @@ namespace bridge.ui
                 return true;
 
 			Game game = App.CurrentGame;
-			if(game.State >= GameStateEnum.Finished)
+			if(game.State >= GameStateEnum.PlayFinished)
 				return true;
 
-			if(game.State < GameStateEnum.Playing)
+			if(game.State < GameStateEnum.BidFinished)
 				return false;
 
 
 			// Wait for opening
-			if((pe == PositionEnum.North) && (game.DummyTeam == TeamEnum.NS))
+			if((pe == PositionEnum.North) && (game.DummyTeam == TeamEnum.NorthSouth))
 				return true;
 
 			if(game.Dummy == pe && game.IsDummyExposed)
@@ -449,8 +449,8 @@ namespace bridge.ui
 			pp.gr.DrawString(s, infoFont, Brushes.Black, p.X, y);
 
 			s = String.Format("Vul: {2} NS: {0} EW: {1}", 
-				game.getTricksWon(TeamEnum.NS),
-				game.getTricksWon(TeamEnum.EW),
+				game.getTricksWon(TeamEnum.NorthSouth),
+				game.getTricksWon(TeamEnum.WestEast),
 				PositionHelpers.toPbnString(game.Vulnerability));
 			y += yOffs;
 			pp.gr.DrawString(s, infoFont, Brushes.Black, p.X, y);
@@ -529,14 +529,14 @@ namespace bridge.ui
 					if(game.CurrentPlayer == PositionEnum.South)
 						break;
 					if(game.CurrentPlayer == PositionEnum.North
-						&& PositionHelpers.pos2Team(game.Dummy) == TeamEnum.NS)
+						&& PositionHelpers.pos2Team(game.Dummy) == TeamEnum.NorthSouth)
 						break;
 				}
 				// Keeps the form responsive, so Stop can be clicked during auto play.
 				if(fAutoPlay)
 					Application.DoEvents();
 
-				if(game.State != GameStateEnum.Playing)
+				if(game.State != GameStateEnum.BidFinished)
 					break;
 
 				DDSolver solver = App.Solver;
@@ -573,7 +573,7 @@ namespace bridge.ui
 			Game game = App.CurrentGame;
 			PositionEnum pe = App.CurrentGame.CurrentPlayer;
 			PlayCardResultEnum rc = game.playCard(card, fComputer);
-			if(rc == PlayCardResultEnum.Invalid)
+			if(rc == PlayCardResultEnum.InvalidPlay)
 			{
 				if(fComputer)
 					MessageBox.Show("Fatal Error in Computer play", "Sorry",
@@ -589,14 +589,14 @@ namespace bridge.ui
 			// The seat is read before game.playCard, because after the play it points to the next
 			// player.
 			playedCards[(int)pe] = card;
-			if(rc == PlayCardResultEnum.Won)
+			if(rc == PlayCardResultEnum.RoundFinished)
 				fWaitForClearTrick = true;
 			this.Invalidate();
 			this.Update();
 
-			if(rc == PlayCardResultEnum.Done)
+			if(rc == PlayCardResultEnum.PlayFinished)
 			{
-				game.State = GameStateEnum.Finished;
+				game.State = GameStateEnum.PlayFinished;
 				game.reinitHands();
 				fWaitForClearTrick = true;
 				if(fAutoPlay)
@@ -608,14 +608,14 @@ namespace bridge.ui
 				showScore();
 				return true;
 			}
-			if(rc == PlayCardResultEnum.Play_ok && !fComputer)
+			if(rc == PlayCardResultEnum.Ok && !fComputer)
 				playToHuman();
 			return true;
 		}
 		private void MainForm_MouseDown(object sender, 
 			System.Windows.Forms.MouseEventArgs e)
 		{
-			if(appState < GameStateEnum.Playing)
+			if(appState < GameStateEnum.BidFinished)
 				return;
 
 			// While a won trick is shown, a click only clears it and lets the computer continue;
@@ -626,11 +626,11 @@ namespace bridge.ui
 				fWaitForClearTrick = false;
 				this.Invalidate();
 				this.Update();
-				if(appState != GameStateEnum.Finished)
+				if(appState != GameStateEnum.PlayFinished)
 					playToHuman();
 				return;
 			}
-			if(appState >= GameStateEnum.Finished)
+			if(appState >= GameStateEnum.PlayFinished)
 				return;
 			
 			Card c = getCardAtPosition(e.X, e.Y);
@@ -647,14 +647,14 @@ namespace bridge.ui
 		#region Popups
 		private void miView_Popup(object sender, System.EventArgs e)
 		{
-			ciReplay.Enabled = App.CurrentGame.State >= GameStateEnum.Playing;
+			ciReplay.Enabled = App.CurrentGame.State >= GameStateEnum.BidFinished;
 
-			bool haveCards = App.CurrentGame.State >= GameStateEnum.WaitForBidding;
+			bool haveCards = App.CurrentGame.State >= GameStateEnum.DealFinished;
 			ciRebid.Enabled = haveCards;
 			ciViewInfo.Enabled =  haveCards;
 			ciAutoBidPlay.Enabled = haveCards;
-			ciAutoplay.Enabled = App.CurrentGame.State >= GameStateEnum.Playing
-                && App.CurrentGame.State < GameStateEnum.Finished;
+			ciAutoplay.Enabled = App.CurrentGame.State >= GameStateEnum.BidFinished
+                && App.CurrentGame.State < GameStateEnum.PlayFinished;
 		}
 		#endregion
 		private void miGame_Popup(object sender, System.EventArgs e)

@@ -28,4 +28,22 @@ namespace bridge.core
         PlayFinished = 3
 
     }
+
+    public enum AddBidResultEnum
+    {
+        None,
+        Continue,
+        Completed,
+        AllPass,
+        InvalidBid
+    }
+
+    public interface IBridgeBidder
+    {
+        BidsEnum calculateBid(ref string explanation);
+        void setDeal(PositionEnum dealer, TeamEnum vulnerability, string dealString);
+        AddBidResultEnum addBid(BidsEnum bid);
+        PositionEnum Declarer { get; }
+        BidsEnum Contract { get; }
+    }
 }

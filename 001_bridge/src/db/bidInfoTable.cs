@@ -15,7 +15,7 @@ namespace bridge.db
 			// Column i belongs to position i, so rows are indexed by (int)position.
 			for (PositionEnum pos = PositionEnum.South; pos <= PositionEnum.East; pos++)
 			{
-				DataColumn c = new DataColumn(pos.ToString(), typeof(BaseInfo));
+				DataColumn c = new DataColumn(pos.ToString(), typeof(object));
 				this.Columns.Add(c);
 			}
 		}

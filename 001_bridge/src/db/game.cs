@@ -391,6 +391,42 @@ namespace bridge.db
 			return true;
 		}
 
+		/// <summary>
+		/// Plays the card of the current player. The card leaves the hand and goes into the trick
+		/// table and the log; the fourth card of a trick marks its winner, who leads the next.
+		/// </summary>
+		public PlayCardResultEnum playCard(Card card, bool fComputer)
+		{
+			if(!checkPlay(card))
+				return PlayCardResultEnum.InvalidPlay;
+
+			getHand(CurrentPlayer).removeCard(card);
+			Tricks.addCard(card, CurrentPlayer);
+			currentTrick[curCardPos++] = card;
+			if(Logger != null)
+			{
+				Logger.Write(" {0}", card);
+				Logger.Flush();
+			}
+			if(curCardPos < 4)
+			{
+				CurrentPlayer = PositionHelpers.getNext(CurrentPlayer);
+				return PlayCardResultEnum.Ok;
+			}
+
+			PositionEnum winner = TrickWinner;
+			Tricks.markTrickWinner(winner);
+			wonTricks[(int) PositionHelpers.pos2Team(winner)]++;
+			roundLeader = winner;
+			CurrentPlayer = winner;
+			curCardPos = 0;
+			if(TricksPlayed < 13)
+				return PlayCardResultEnum.RoundFinished;
+
+			ci.TricksNS = wonTricks[(int) TeamEnum.NorthSouth];
+			return PlayCardResultEnum.PlayFinished;
+		}
+
 		public int TricksPlayed
 		{
 			get { return wonTricks[0] + wonTricks[1]; }

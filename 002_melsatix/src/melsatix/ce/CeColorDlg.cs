@@ -107,24 +107,5 @@ namespace melsatix.ce
 			return GetLastError();
 		}
 	}
-#region CeDialog
-
-	// struct CHOOSECOLOR
-	internal struct CHOOSECOLOR
-	{
-		/// <summary>
-		/// Must be set to the struct's marshalled size before ChooseColor is called.
-		/// </summary>
-		internal Int32  lStructSize;
-		internal IntPtr hwndOwner;
-		internal IntPtr hInstance;
-		internal Int32  rgbResult;
-		internal IntPtr lpCustColors;
-		internal Int32  Flags;
-		internal IntPtr lCustData;
-		internal IntPtr lpfnHook;
-		internal IntPtr lpTemplateName;
-	}
-#endregion
 
 }

@@ -24,7 +24,7 @@ public class CeUtil
 		FAVORITES=22
 	}
 
-	[DllImport("coredll.dll", SetLastError=true)]
+	[DllImport("coredll.dll", SetLastError=true, CharSet=CharSet.Unicode)]
 	private extern static bool SHGetSpecialFolderPath(int hwndOwner, string lpszPath, SpecialFolderEnum nFolder, bool fCreate);
 	[DllImport("Coredll")]
 	public extern static int GetForegroundWindow();

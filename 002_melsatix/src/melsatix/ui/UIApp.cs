@@ -82,7 +82,7 @@ namespace melsatix.ui
 			get
 			{
 				return Path.GetDirectoryName(
-					Assembly.GetExecutingAssembly().GetName().CodeBase.ToString()); 
+					Assembly.GetExecutingAssembly().Location); 
 			}
 		}
 
