@@ -337,6 +337,7 @@ namespace bridge.ui
 			// BidDialog
 			// 
 			this.ClientSize = new System.Drawing.Size(240, 196);
+			this.Font = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 8F);
 			this.ControlBox = false;
 			this.Controls.Add(this.labVul);
 			this.Controls.Add(this.btDeal);

@@ -256,6 +256,7 @@ namespace bridge.ui
             // MainForm
             // 
             this.BackColor = System.Drawing.Color.DarkSeaGreen;
+            this.ClientSize = new System.Drawing.Size(240, 272);
             this.Controls.Add(this.btStop);
             this.Controls.Add(this.tbMain);
             this.Menu = this.mainMenu1;

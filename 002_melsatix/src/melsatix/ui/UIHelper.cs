@@ -174,6 +174,9 @@ namespace melsatix.ui
 				if (toolBar == null)
 				{
 					toolBar = new ToolBar();
+					// At the bottom, where the handheld shows a dialog's toolbar, so that it covers
+					// none of the dialog's controls.
+					toolBar.Dock = DockStyle.Bottom;
 					form.Controls.Add(toolBar);
 				}
 

@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Text;
+using Xunit;
+using bridge.ui;
+using melsatix.lic;
+using melsatix.serialization.formatter;
+using melsatix.ui;
+
+public class SettingsTests
+{
+	/// <summary>
+	/// The handheld's folders lie under a fresh device root (see stubs/coredll.c).
+	/// </summary>
+	internal static readonly string DeviceRoot = Path.Combine(Path.GetTempPath(), "bridge-device-" + Guid.NewGuid().ToString("N"));
+
+	static SettingsTests()
+	{
+		Environment.SetEnvironmentVariable("BRIDGE_DEVICE_ROOT", DeviceRoot);
+	}
+
+	[Fact]
+	public void OptionsAreSavedAndReadBack()
+	{
+		UIApp.Name = "Bridge Test";
+		Options o = new Options();
+		o.ShowAllHands = true;
+		o.AutoLog = true;
+		o.NextDealNumber = 42;
+		UIApp.saveOptions(o);
+		Options read = (Options)UIApp.loadOptions();
+		File.Delete(UIApp.ConfigFileName);
+		Assert.True(read.ShowAllHands);
+		Assert.True(read.AutoLog);
+		Assert.Equal(42, read.NextDealNumber);
+	}
+
+	[Fact]
+	public void LicenceCountsStartsAndKeepsAWrongCode()
+	{
+		UIApp.ProductVerSignature = "b1";
+		LicenseInfo info = LicenseInfo.load();
+		Assert.Equal(1, info.UsageCout);
+		Assert.True(File.Exists(Path.Combine(DeviceRoot, "Windows", "censlcb.dll")));
+
+		info.RegKey = "q1abc";
+		Assert.False(info.IsRegistered);
+		Assert.Equal("Wrong product", LicenseInfo.LastError);
+		info.RegKey = "b1";
+		Assert.False(info.IsRegistered);
+		Assert.Equal("Registration code error", LicenseInfo.LastError);
+		info.RegKey = "b2abc";
+		Assert.False(info.IsRegistered);
+		Assert.Equal("Invalid registration code version", LicenseInfo.LastError);
+		info.RegKey = "bbabc";
+		Assert.False(info.IsRegistered);
+		Assert.Contains("too new", LicenseInfo.LastError);
+		Assert.True(info.save());
+
+		info = LicenseInfo.load();
+		Assert.Equal(2, info.UsageCout);
+		Assert.Equal("bbabc", info.RegKey);
+		Assert.False(info.IsRegistered);
+	}
+
+	static object read(string text)
+	{
+		return new SimpleFormatter().Deserialize(new MemoryStream(Encoding.UTF8.GetBytes(text)));
+	}
+
+	[Fact]
+	public void SimpleFormatterRefusesWhatItCannotRead()
+	{
+		Assert.Null(read("bridge.ui.NoSuchOptions\nAutoLog=True\n"));
+		Assert.Throws<SimpleFormatterException>(() => read("bridge.ui.Options\nAutoLog True\n"));
+		Assert.Throws<SimpleFormatterException>(() => read("bridge.ui.Options\nLogAll=True\n"));
+		Assert.Throws<SimpleFormatterException>(() => read("bridge.ui.Options\nNextDealNumber=seven\n"));
+		Assert.Equal(7, ((Options)read("bridge.ui.Options\nNextDealNumber=7\n")).NextDealNumber);
+	}
+}
