@@ -137,7 +137,7 @@ namespace melsatix.lic
 			// 
 			this.labRegInfo.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold);
 			this.labRegInfo.Location = new System.Drawing.Point(8, 56);
-			this.labRegInfo.Size = new System.Drawing.Size(224, 56);
+			this.labRegInfo.Size = new System.Drawing.Size(224, 76);
 			// 
 			// labMoreApp
 			// 
