@@ -109,6 +109,7 @@ namespace bridge.ui
 				return (BidsEnum) (-1);
 			// Clear old bids
             currentGame.clearBidding();
+			currentGame.initBidder();
 
 			Hand tmp = currentGame.getHand(currentGame.Dealer);
 			BidsEnum finalContract = (BidsEnum) (-1);
