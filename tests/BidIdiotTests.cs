@@ -49,6 +49,7 @@ namespace bridge.tests
 			Assert.Equal(AddBidResultEnum.InvalidBid, game.addBid(BidsEnum.I1c));	// E insufficient
 			Assert.Equal(AddBidResultEnum.InvalidBid, game.addBid(BidsEnum.I1h));
 			Assert.Equal(AddBidResultEnum.InvalidBid, game.addBid(BidsEnum.XX));	// no double
+			Assert.Equal(0, game.ContractInfo.DoubleCount);	// a refused call counts for nothing
 			Assert.Equal(AddBidResultEnum.Continue, game.addBid(BidsEnum.Pass));
 			Assert.Equal(AddBidResultEnum.InvalidBid, game.addBid(BidsEnum.X));	// S on partner's bid
 			Assert.Equal(AddBidResultEnum.Continue, game.addBid(BidsEnum.I4h));

@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Text;
 using Xunit;
+using bridge.core;
+using bridge.db;
 using bridge.ui;
 using melsatix.lic;
 using melsatix.serialization.formatter;
@@ -61,6 +63,27 @@ public class SettingsTests
 		Assert.Equal(2, info.UsageCout);
 		Assert.Equal("bbabc", info.RegKey);
 		Assert.False(info.IsRegistered);
+	}
+
+	[Fact]
+	public void LogHoldsTheDealBidsContractAndCards()
+	{
+		UIApp.options = new Options();
+		App.Options.AutoLog = true;
+		App.Options.NextDealNumber = 1;
+		App.currentGame = null;
+		Game game = App.CurrentGame;
+		App.newDeal(true);
+		BidsEnum contract = App.autoBid();
+		Hand hand = game.getHand(game.CurrentPlayer);
+		Card lead = hand[0];
+		Assert.Equal(PlayCardResultEnum.Ok, game.playCard(lead, false));
+
+		string log = Path.Combine(DeviceRoot, "My Documents", "Brivalio Bridge Log.txt");
+		string text = new StreamReader(new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)).ReadToEnd();
+		Assert.Contains(string.Format("\ndeal {0} {1} S:", game.Dealer, game.Vulnerability), text);
+		Assert.Contains("\nbids ", text);
+		Assert.Contains(string.Format(" {0} Pass Pass Pass\ncontract {1} {2}\nplay {3}", contract, BidHelpers.bid2String(contract), game.Declarer, lead), text);
 	}
 
 	static object read(string text)

@@ -340,6 +340,9 @@ namespace bridge.db
 		public AddBidResultEnum addBid(BidsEnum bid)
 		{
 			AddBidResultEnum result = Bidder.addBid(bid);
+			// A refused call is neither logged nor counted as a double.
+			if(result == AddBidResultEnum.InvalidBid)
+				return result;
 
 			if(Logger != null)
 				Logger.Write(" {0}", bid);
