@@ -26,7 +26,7 @@ namespace bridge.ui
 			int bottom = btStop.Top - 2;
 			pp.areaSize = new Size(ClientSize.Width, bottom - top);
 			int infoTop = ClientSize.Height * 65 / 100;
-			int infoBottom = infoTop + (int)(infoFont.Size * 140f / 100f * 4);
+			int infoBottom = infoTop + (int)(infoFont.Size * 140f / 100f * 3) + infoFont.Height;
 			int rowHeight = Math.Min((infoTop - top - 2) / 5, (infoTop - ClientSize.Height / 2) * 10 / 16);
 			rowHeight = Math.Min(rowHeight, bottom - infoBottom);
 			int longest = Math.Max(getLongestSuit(PositionEnum.West), getLongestSuit(PositionEnum.East));

@@ -107,6 +107,7 @@ namespace bridge.ui
 		void doRebid(Object sender, EventArgs e)
 		{
 			App.CurrentGame.clearBidding();
+			playedCards = new Card[4];
 			doBidding(false);
 		}
 		/// <summary>
@@ -257,6 +258,7 @@ namespace bridge.ui
             // 
             this.BackColor = System.Drawing.Color.DarkSeaGreen;
             this.ClientSize = new System.Drawing.Size(240, 272);
+            this.Font = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 8F);
             this.Controls.Add(this.btStop);
             this.Controls.Add(this.tbMain);
             this.Menu = this.mainMenu1;
