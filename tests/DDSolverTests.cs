@@ -3,7 +3,7 @@ using bridge.db;
 using bridge.dd;
 using Xunit;
 
-namespace Bridge.Tests
+namespace bridge.tests
 {
 	public class DDSolverTests
 	{
