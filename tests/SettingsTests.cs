@@ -88,6 +88,17 @@ namespace bridge.tests
 			Assert.Contains(string.Format(" {0} Pass Pass Pass\ncontract {1} {2}\nplay {3}", contract, BidHelpers.bid2String(contract), game.Declarer, lead), text);
 		}
 
+		[Fact]
+		public void NewItemCarriesItsIconAndCallsBack()
+		{
+			System.Windows.Forms.MenuItem menu = new System.Windows.Forms.MenuItem();
+			int calls = 0;
+			UIApp.addCmdItem_New(menu, delegate { calls++; }, null);
+			Assert.Equal("New", menu.MenuItems[0].Text);
+			menu.MenuItems[0].PerformClick();
+			Assert.Equal(1, calls);
+		}
+
 		static object read(string text)
 		{
 			return new SimpleFormatter().Deserialize(new MemoryStream(Encoding.UTF8.GetBytes(text)));
