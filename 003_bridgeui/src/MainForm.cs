@@ -41,7 +41,7 @@ namespace bridge.ui
 		bool fWaitForClearTrick = false;
 
 		/// <summary>
-		/// Falls back to NewDeal while no game exists, and writes are dropped in that case, so
+		/// Falls back to None while no game exists, and writes are dropped in that case, so
 		/// callers never need a null check.
 		/// </summary>
 		GameStateEnum appState
@@ -146,7 +146,7 @@ namespace bridge.ui
 		}
 		/// <summary>
 		/// On Cancel the previous bids stay in place and no play starts. Play only starts when the
-		/// bids left the game in the Playing state.
+		/// bids left the game in the BidFinished state, ready for play.
 		/// </summary>
 		public void doBidding(bool fAuto)
 		{
@@ -568,7 +568,7 @@ namespace bridge.ui
 		}
 		/// <summary>
 		/// Records the card in its seat slot before redrawing. A finished deal marks the game
-		/// Finished, stops auto play and shows the score. After a valid human play the computer
+		/// PlayFinished, stops auto play and shows the score. After a valid human play the computer
 		/// takes the following turns.
 		/// </summary>
 		private bool playCard(Card card, bool fComputer)
