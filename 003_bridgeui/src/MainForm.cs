@@ -108,6 +108,7 @@ namespace bridge.ui
 		{
 			App.CurrentGame.clearBidding();
 			playedCards = new Card[4];
+			fWaitForClearTrick = false;
 			doBidding(false);
 		}
 		/// <summary>
@@ -118,6 +119,7 @@ namespace bridge.ui
 		{
 			App.CurrentGame.clearPlay();
 			playedCards = new Card[4];
+			fWaitForClearTrick = false;
 			this.Invalidate();
 			this.Update();
 			playToHuman();
@@ -500,6 +502,7 @@ namespace bridge.ui
 				{
 					// The trick from the first play must not stay shown during the replay.
 					playedCards = new Card[4];
+					fWaitForClearTrick = false;
 					isDuplicateReplaying = true;
 					doBidding(true);
 				}
