@@ -132,6 +132,8 @@ namespace bridge.core
 					{
 						toSub = IsDeclarerVulnerable ? 300 : 200;
 						if(DoubleCount == 2) toSub*=2;
+						// Non-vulnerable, the fourth undertrick on costs as much as a vulnerable one.
+						if(!IsDeclarerVulnerable && tricksMinus > 2) score += (tricksMinus - 2) * toSub / 2;
 					}
 					score += tricksMinus * toSub;
 				}
