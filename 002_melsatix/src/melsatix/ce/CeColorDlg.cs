@@ -58,6 +58,16 @@ namespace melsatix.ce
 		[DllImport("CoreDll.dll")]
 		internal extern static int GetLastError();
 
+		internal const int INFINITE = -1;
+		[DllImport("CoreDll.dll")]
+		internal extern static int WaitForSingleObject(int hHandle, int dwMilliseconds);
+
+		[DllImport("CoreDll.dll")]
+		internal extern static bool CloseHandle(int hObject);
+
+		[DllImport("Coredll")]
+		internal extern static int RegCloseKey(uint hKey);
+
 
 		/// <summary>
 		/// The output buffer is filled by the call; the byte-count argument is passed by value, so

@@ -103,6 +103,9 @@ public class CeUtil
 				PROCESS_INFORMATION pid=new PROCESS_INFORMATION();
 				byte[] si=new byte[128];
 				CeAPI.CreateProcess("\\Windows\\CreateAssetFile.exe",null,IntPtr.Zero,IntPtr.Zero,0,0,IntPtr.Zero,IntPtr.Zero,null,ref pid);
+				CeAPI.WaitForSingleObject(pid.hProcess, CeAPI.INFINITE);
+				CeAPI.CloseHandle(pid.hThread);
+				CeAPI.CloseHandle(pid.hProcess);
 			}
 			fs=new FileStream("\\Windows\\cpqAssetData.dat",FileMode.Open);
 			byte[] buffer=new byte[5216];
@@ -133,6 +136,7 @@ public class CeUtil
 				char[] packageName=new char[cbbuff/2];
 			
 				cdRetVal=CeAPI.RegQueryValueEx( retKey, "Owner", 0, ref dataType, packageName, ref cbbuff);
+				CeAPI.RegCloseKey(retKey);
 				if(cdRetVal != 0)
 					return "Unknown Owner";
 				string str=new String(packageName);

@@ -35,8 +35,8 @@ namespace melsatix.ce {
 
 	[StructLayout(LayoutKind.Sequential)]
 	internal struct PROCESS_INFORMATION {
-		private int hProcess;
-		private int hThread;
+		internal int hProcess;
+		internal int hThread;
 		private uint dwProcessId;
 		private uint dwThreadId;
 	}

@@ -142,6 +142,7 @@ namespace melsatix.ui {
 			attr.SetColorKey( tc, tc );
 			Rectangle rect = new Rectangle(x, y, img.Width, img.Height);
 			gr.DrawImage(img, rect, 0, 0, img.Width, img.Height, GraphicsUnit.Pixel, attr);
+			attr.Dispose();
 		}
 
 		public static void	drawStringCentered( Graphics gr, string str, Rectangle r, Font font, Brush br ) {

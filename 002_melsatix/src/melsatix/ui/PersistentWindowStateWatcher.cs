@@ -6,7 +6,7 @@ namespace melsatix.ui
 {
 	/// <summary>
 	/// This keeps a PersistentWindowState in step with a form. It applies the state on Load, tracks
-	/// size changes afterwards, and raises SaveStateEvent on Closing so a listener can save it.
+	/// size and position changes afterwards, and raises SaveStateEvent on Closing so a listener can save it.
 	/// </summary>
 	public class PersistentWindowStateWatcher : System.ComponentModel.Component
 	{
@@ -43,6 +43,7 @@ namespace melsatix.ui
 
 			f.Closing+=new CancelEventHandler(OnClosing);
 			f.Resize+=new EventHandler(OnResize);
+			f.Move+=new EventHandler(OnMove);
 			f.Load+=new EventHandler(OnLoad);
 		}
 		public bool AllowSaveMinimized

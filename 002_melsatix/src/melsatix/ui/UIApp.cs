@@ -40,10 +40,12 @@ namespace melsatix.ui
 
 			try
 			{
-				Stream stream         = new FileStream( fName, FileMode.Open);
-				object options        = formatter.Deserialize(stream);
-				stream.Close();
-				return options;
+				using(Stream stream   = new FileStream( fName, FileMode.Open))
+				{
+					object options    = formatter.Deserialize(stream);
+					stream.Close();
+					return options;
+				}
 			}
 			catch(System.IO.IOException)
 			{
@@ -69,9 +71,11 @@ namespace melsatix.ui
 			IFormatter formatter  = new melsatix.serialization.formatter.SimpleFormatter();
 			// FileMode.Create truncates any existing file, so a failed Serialize can leave it
 			// partly written.
-			Stream stream         = new FileStream( ConfigFileName, FileMode.Create, FileAccess.Write, FileShare.None);
-			formatter.Serialize(stream, options);
-			stream.Close();
+			using(Stream stream   = new FileStream( ConfigFileName, FileMode.Create, FileAccess.Write, FileShare.None))
+			{
+				formatter.Serialize(stream, options);
+				stream.Close();
+			}
 		}
 		public static void saveOptions()
 		{
@@ -122,7 +126,10 @@ namespace melsatix.ui
 			try
 			{
 				Stream st = new FileStream(s, FileMode.Open, FileAccess.Read, FileShare.Read);
-				System.Drawing.Image img = new Bitmap(st);
+				// A bitmap read from a stream needs the stream for its lifetime, so a copy is kept.
+				Bitmap read = new Bitmap(st);
+				System.Drawing.Image img = new Bitmap(read);
+				read.Dispose();
 				st.Close();
 				return img;
 			}
@@ -156,6 +163,7 @@ namespace melsatix.ui
 				list.Images.Add(bitmap);
 				gr.Dispose();
 			}
+			image.Dispose();
 			return list;
 		}
 

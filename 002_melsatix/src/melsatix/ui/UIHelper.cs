@@ -165,7 +165,6 @@ namespace melsatix.ui
 				ToolBarButton button = new ToolBarButton();
 				button.ImageIndex = index;
 				toolBar.Buttons.Add(button);
-				toolBar.ButtonClick+=new ToolBarButtonClickEventHandler(toolBar_ButtonClick);
 				return button;
 			}
 			
@@ -177,6 +176,7 @@ namespace melsatix.ui
 					// At the bottom, where the handheld shows a dialog's toolbar, so that it covers
 					// none of the dialog's controls.
 					toolBar.Dock = DockStyle.Bottom;
+					toolBar.ButtonClick+=new ToolBarButtonClickEventHandler(toolBar_ButtonClick);
 					form.Controls.Add(toolBar);
 				}
 
