@@ -54,7 +54,7 @@ namespace bridge.ui
 			return suitImages[(int)se];
 		}
 		#endregion
-        public static bool IsEngineLoaded { get { return CurrentGame != null; } }
+        public static bool IsEngineLoaded { get { return currentGame != null; } }
         public static Options Options
         {
             get

@@ -160,8 +160,8 @@ namespace bridge.ui
 				
 				// After a suit call the spinner stays at that level, since a higher suit can still
 				// be called there; after NT the next legal call is one level up, e.g. 2NT leaves
-				// it at 3.
-				if (s == SuitEnum.NoTrump)
+				// it at 3. After 7NT it stays at 7, the spinner's maximum.
+				if (s == SuitEnum.NoTrump && ns < 7)
 					ns ++; // show next level For NT
 				
 				nudLevel.Value = ns;

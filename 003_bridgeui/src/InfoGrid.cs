@@ -19,10 +19,11 @@ namespace bridge.ui
 			bridge.db.InfoTable ds =
 				this.DataSource as bridge.db.InfoTable;
 			int row = this.CurrentCell.RowNumber;
-			// Indexes outside the table's rows are ignored.
-			if(row < 0 || row >= ds.Rows.Count)
+			// The grid shows the table's default view, so its row numbers follow the view's sort;
+			// indexes outside the view's rows are ignored.
+			if(row < 0 || row >= ds.DefaultView.Count)
 				return;
-			System.Data.DataRow dr = ds.Rows[row];
+			System.Data.DataRow dr = ds.DefaultView[row].Row;
 
 			bridge.db.BaseInfo bid = dr[this.CurrentCell.ColumnNumber] 
 				as bridge.db.BaseInfo;
