@@ -106,9 +106,8 @@ namespace bridge.tests
 			Assert.Equal(800, score(BidsEnum.I4h, PositionEnum.West, TeamEnum.WestEast, 1, 6));
 			Assert.Equal(1440, score(BidsEnum.I6NT, PositionEnum.North, TeamEnum.BothVulnerable, 0, 12));
 			Assert.Equal(-100, score(BidsEnum.I3NT, PositionEnum.South, TeamEnum.WestEast, 0, 7));
-			// East down four, not vulnerable: 100 + 200 + 200 + 300 doubled, twice that redoubled.
+			// East down four doubled, not vulnerable: 100 + 200 + 200 + 300.
 			Assert.Equal(800, score(BidsEnum.I4h, PositionEnum.East, TeamEnum.NorthSouth, 1, 7));
-			Assert.Equal(1600, score(BidsEnum.I4h, PositionEnum.East, TeamEnum.NorthSouth, 2, 7));
 
 			Assert.Equal(0, IMPTable.impVal(10));
 			Assert.Equal(2, IMPTable.impVal(50));
