@@ -29,7 +29,7 @@ namespace bridge.core
 		/// </summary>
 		public string FaceValueString
 		{
-			get { return szCardName [(int) val];}
+			get { return szCardName [val];}
 		}
 
 		/// <summary>
@@ -43,7 +43,7 @@ namespace bridge.core
 				// notation.
 				if(val == 8) 
 					return "T";
-				return szCardName [(int) val];
+				return szCardName [val];
 			}
 		}
 

@@ -108,8 +108,7 @@ namespace bridge.core
 		{
 			for (int i = 0; i < 4; i++)
 			{
-				Hand act = hands[i];
-				act.initDeal(shuffledCards, i*13, 13);
+				hands[i].initDeal(shuffledCards, i*13, 13);
 			}
 		}
 
@@ -179,7 +178,7 @@ namespace bridge.core
 		}
 
 		/// <summary>
-		/// Any bidder exception is reported through the explanation and returns 0 as the bid.
+		/// Any bidder exception is reported through the explanation and returns Pass as the bid.
 		/// </summary>
 		public BidsEnum bid(ref string explanation)
 		{
@@ -191,7 +190,7 @@ namespace bridge.core
 			{
 				explanation = string.Format("Error in Bidding\n{0}", e.ToString());
 			}
-			return 0;
+			return BidsEnum.Pass;
 		}
 
 		/// <summary>
@@ -244,7 +243,7 @@ namespace bridge.core
 			get {return heldCards.Count;}
 		}
 
-		new public Card this[int idx]
+		public Card this[int idx]
 		{
 			get { return heldCards[idx];}
 		}

@@ -42,8 +42,8 @@ namespace bridge.core
 				if(pbnString[i][0] == c)
 					return (PositionEnum) (i-1);
 			}
-			// Returns -1 when no letter matches, which callers compare with NotSet.
-			return (PositionEnum) (-1);
+			// No letter matches.
+			return PositionEnum.NotSet;
 		}
 
 		public static string toPbnString(TeamEnum team)
@@ -56,18 +56,18 @@ namespace bridge.core
 
 	public class SuitHelpers
 	{
-		static string[] sc = new String[]{"C", "D", "H", "S", "NT"};
+		static string[] suitStrings = new String[]{"C", "D", "H", "S", "NT"};
 
 		public static string toShortString(SuitEnum se)
 		{
-			return sc[(int)se];
+			return suitStrings[(int)se];
 		}
 
 		public static SuitEnum parse(string str)
 		{
-			for (int i = 0; i < sc.Length; i++) 
+			for (int i = 0; i < suitStrings.Length; i++) 
 			{
-				if(sc[i] == str)
+				if(suitStrings[i] == str)
 					return (SuitEnum) i;
 			}
 			// An unknown suit string gives ANY.

@@ -9,7 +9,7 @@ namespace bridge.db
 		public override string ToString()
 		{
 			// Displays the bid without its enum prefix letter.
-			return bridge.core.BidHelpers.bid2String(Bid);
+			return BidHelpers.bid2String(Bid);
 		}
 
 	}

@@ -309,7 +309,7 @@ namespace bridge.db
 			long longStart = GC.GetTotalMemory(true);
 			string name = "easyBridge";
 			Assembly a;
-			IBridgeBidder result = null; ;
+			IBridgeBidder result = null;
 
 			try
 			{

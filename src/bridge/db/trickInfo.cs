@@ -1,4 +1,3 @@
-using bridge.db;
 using bridge.core;
 
 namespace bridge.db
@@ -13,8 +12,7 @@ namespace bridge.db
 		public bool IsWinner = false;
 		public override string ToString()
 		{
-			string str;
-			str = string.Format("{0} {1}", SuitHelpers.toShortString(Card.SuitValue), Card.FaceValueString);
+			string str = string.Format("{0} {1}", SuitHelpers.toShortString(Card.SuitValue), Card.FaceValueString);
 			if(IsWinner) str += "*";
 			if(IsLead) str = ">" + str;
 			return str;

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics.Contracts;
 using bridge.core;
 
 namespace bridge.dd
@@ -26,7 +25,7 @@ namespace bridge.dd
     {
         Exact = 0,         //the exact score is stored
         Alpha = 1,         //an upper bound is stored
-        Beta = 2          //a lower bound store
+        Beta = 2          //a lower bound is stored
     }
 
     /// <summary>

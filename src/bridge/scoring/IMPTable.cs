@@ -1,5 +1,3 @@
-using System.Diagnostics.Contracts;
-
 namespace bridge.scoring
 {
     public class IMPTable
