@@ -47,7 +47,7 @@ public class CeUtil
 	}
 
 	
-	#region MAC Adress
+	#region Device ID
 	/// <summary>
 	/// Returns null on any failure so DeviceId can fall back to the next source.
 	/// </summary>
@@ -194,7 +194,7 @@ public class CeUtil
 	/// Picks a random value in a window of width diff around v, clamped to 0..255, at least diff/3
 	/// away from v; with diff below 3 the loop ends at once and v is returned.
 	/// </summary>
-	static int tt(int v, int diff, Random rand) {
+	static int randomNear(int v, int diff, Random rand) {
 		int min=v-diff/2;
 		if (min<0) min=0;
 		int max=min+diff;
@@ -207,10 +207,9 @@ public class CeUtil
 	}
 	static int randomRGB(int val,int diff,Random rand) {
 		// Varies each of the three low bytes separately and repacks them in the same byte order.
-		int ret= (tt(val&0xFF,diff,rand))
-			|(tt((val>>8)&0xFF,diff,rand))<<8
-			|(tt((val>>16)&0xFF,diff,rand))<<16;
-		return ret;
+		return (randomNear(val&0xFF,diff,rand))
+			|(randomNear((val>>8)&0xFF,diff,rand))<<8
+			|(randomNear((val>>16)&0xFF,diff,rand))<<16;
 	}
 	static int[] customColors;
 

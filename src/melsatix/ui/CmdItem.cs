@@ -15,7 +15,7 @@ namespace melsatix.ui
 		public object Bitmap; // can be a Bitmap or an Icon
 
 		private MenuItem mi;
-		private ToolBarButton tb;
+		private ToolBarButton button;
 		/// <summary>
 		/// This is valid only after register, because mi is created there.
 		/// </summary>
@@ -25,8 +25,8 @@ namespace melsatix.ui
 			set 
 			{ 
 				mi.Enabled = value;
-				if (tb != null)
-					tb.Enabled = value;
+				if (button != null)
+					button.Enabled = value;
 			}
 		}
 
@@ -35,7 +35,7 @@ namespace melsatix.ui
 		{
 			// Every CmdItem on a toolbar subscribes to the same ButtonClick event, so each one
 			// ignores clicks on other buttons.
-			if (tb != e.Button)
+			if (button != e.Button)
 				return;
 			// The menu item is passed as sender, so the handler sees the same sender from either
 			// source.
@@ -52,7 +52,7 @@ namespace melsatix.ui
 			// add imagelist
 			if (bar == null)
 				return;
-			tb = new ToolBarButton();
+			button = new ToolBarButton();
 
 			ImageList imageList = bar.ImageList;
 			if (imageList == null)
@@ -68,8 +68,8 @@ namespace melsatix.ui
 			else if (Bitmap is Icon)
 				imageList.Images.Add(Bitmap as Icon);
 			  
-			tb.ImageIndex = index;
-			bar.Buttons.Add(tb);
+			button.ImageIndex = index;
+			bar.Buttons.Add(button);
 			bar.ButtonClick+=new ToolBarButtonClickEventHandler(tbButtonClick);
 		}
 		//-----------------------------  ---------------------------

@@ -5,7 +5,7 @@ namespace melsatix.ui
 		/// <summary>
 		/// This is a fixed palette of 11 colours.
 		/// </summary>
-		static System.Drawing.Color[] ca = new System.Drawing.Color[]
+		static System.Drawing.Color[] colors = new System.Drawing.Color[]
 		{
 			System.Drawing.Color.Red, System.Drawing.Color.Blue,
 			System.Drawing.Color.Green, System.Drawing.Color.Magenta,
@@ -19,8 +19,8 @@ namespace melsatix.ui
 		/// </summary>
 		public static System.Drawing.Color getColor( int idx)
 		{
-			idx %= ca.Length;
-			return ca[idx];
+			idx %= colors.Length;
+			return colors[idx];
 		}
     }
 }

@@ -5,9 +5,9 @@ namespace melsatix.ui {
 	/// Wraps a Control so several child controls can be added in one call.
 	/// </summary>
 	public class ControlCollection {
-		private Control f;
-		internal ControlCollection( Control f ) {
-			this.f = f;
+		private Control control;
+		internal ControlCollection( Control control ) {
+			this.control = control;
 		}
 		
 		/// <summary>
@@ -15,7 +15,7 @@ namespace melsatix.ui {
 		/// </summary>
 		public void AddRange( Control[] items ) {
 			for( int p=0; p<items.Length; p++ ) {
-				f.Controls.Add(items[p]);
+				control.Controls.Add(items[p]);
 			}
 		}
 	}

@@ -11,18 +11,14 @@ namespace melsatix.ui {
 	/// </summary>
 	public class GraphicsHelper {
 		public static Image createBallImage( int sz, Color c0, Color c1 ) {
-			Size sz2 = new Size(sz,sz);
-			Image image = createBallImage(sz2,c0,c1);
-			return image;
+			return createBallImage(new Size(sz,sz),c0,c1);
 		}
 
 		/// <summary>
 		/// Integer blend from a to b by tp percent, truncated toward zero: lin(0,255,50) gives 127.
 		/// </summary>
 		private static int lin(int a, int b, int tp) {
-			int tmp = (b-a) * tp;
-			int x2 = (a*100)+(tmp);
-			return x2 / 100;
+			return (a*100 + (b-a)*tp) / 100;
 		}
 
 		public static Image createBallImage( Size sz, Color c0, Color c1 ) {

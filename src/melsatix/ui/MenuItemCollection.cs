@@ -5,9 +5,9 @@ namespace melsatix.ui {
 	/// Wraps a Menu so a whole array of items can be added in one call.
 	/// </summary>
 	public class MenuItemCollection {
-		private Menu m;
-		internal MenuItemCollection( Menu men ) {
-			m = men;
+		private Menu menu;
+		internal MenuItemCollection( Menu menu ) {
+			this.menu = menu;
 		}
 
 		/// <summary>
@@ -15,7 +15,7 @@ namespace melsatix.ui {
 		/// </summary>
 		public void AddRange( MenuItem[] items ) {
 			for( int p=0; p<items.Length; p++ ) {
-				m.MenuItems.Add(items[p]);
+				menu.MenuItems.Add(items[p]);
 			}
 		}
 	}

@@ -15,21 +15,21 @@ namespace melsatix.ui
 		/// </summary>
 		public delegate void WindowStateDelegate(object sender, object key);
 		
-		private WindowStateDelegate d;
+		private WindowStateDelegate loadStateHandlers;
 		public event WindowStateDelegate LoadStateEvent
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add {d += value;}
+			add {loadStateHandlers += value;}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove {d -= value;}
+			remove {loadStateHandlers -= value;}
 		}
-		private WindowStateDelegate g;
+		private WindowStateDelegate saveStateHandlers;
 		public event WindowStateDelegate SaveStateEvent
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add {g += value;}
+			add {saveStateHandlers += value;}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove {g -= value;}
+			remove {saveStateHandlers -= value;}
 		}
 
 		Form             form;
@@ -77,8 +77,8 @@ namespace melsatix.ui
 		void OnClosing( object sender, CancelEventArgs e)
 		{
 			if (!isLoaded) {return;}
-			if (this.g != null)
-				this.g(this, null);
+			if (this.saveStateHandlers != null)
+				this.saveStateHandlers(this, null);
 		}
 		void OnLoad( object sender, EventArgs e)
 		{
@@ -91,8 +91,8 @@ namespace melsatix.ui
 				this.form.FormBorderStyle == FormBorderStyle.SizableToolWindow)
 				this.form.Size = ws.Size;
 			this.form.WindowState = ws.WindowState;
-			if (d != null)
-				d(this, null);
+			if (loadStateHandlers != null)
+				loadStateHandlers(this, null);
 			// This is set last, so the Resize events raised by the assignments above are ignored.
 			isLoaded = true;
 		}

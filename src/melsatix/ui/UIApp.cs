@@ -42,9 +42,7 @@ namespace melsatix.ui
 			{
 				using(Stream stream   = new FileStream( fName, FileMode.Open))
 				{
-					object options    = formatter.Deserialize(stream);
-					stream.Close();
-					return options;
+					return formatter.Deserialize(stream);
 				}
 			}
 			catch(System.IO.IOException)
@@ -61,8 +59,7 @@ namespace melsatix.ui
 		{
 			get
 			{
-				string fName = ConfigPath +"\\" + Name + ".cfg";
-				return fName;
+				return ConfigPath +"\\" + Name + ".cfg";
 			}
 		}
 		
@@ -94,8 +91,7 @@ namespace melsatix.ui
 		{
 			get
 			{
-				string appPath = AppPath;
-				return appPath;
+				return AppPath;
 			}
 		}
 		/// <summary>
@@ -170,8 +166,8 @@ namespace melsatix.ui
 		//============================================================================
 		public static void showAboutBox()
 		{
-			Form dlg = (Form) melsatix.ui.FormCache.getForm(typeof(melsatix.lic.AboutBox));
-			melsatix.ui.CeDialog.run(MainForm, dlg);
+			Form dlg = FormCache.getForm(typeof(melsatix.lic.AboutBox));
+			CeDialog.run(MainForm, dlg);
 		}
 		//-----------------------------------    -----------------------------------
 		private static void miAbout_Click(object sender, EventArgs e)
@@ -181,7 +177,7 @@ namespace melsatix.ui
 		//----------------------------------------------------------------------------
 		public static void addCmdItem_About(MenuItem parent)
 		{
-			melsatix.ui.CmdItem.add( parent, "About", new System.EventHandler( miAbout_Click));
+			CmdItem.add( parent, "About", new System.EventHandler( miAbout_Click));
 		}
 		/// <summary>
 		/// Only one New callback is held. Calling addCmdItem_New again replaces it for every New

@@ -140,7 +140,7 @@ namespace melsatix.ui
 		//----------------------------------------------------------------------------
 		public static void addCmdItem_Exit(MenuItem parentMenu)
 		{
-			melsatix.ui.CmdItem.add( parentMenu, "Exit", new System.EventHandler(miExit_Click));
+			CmdItem.add( parentMenu, "Exit", new System.EventHandler(miExit_Click));
 		}
 		//======================================================
 		private class OKCancel
