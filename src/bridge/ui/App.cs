@@ -33,10 +33,10 @@ namespace bridge.ui
 		{
 			if(suitImages == null)
 			{
-				Stream info = Assembly.GetExecutingAssembly().
+				Stream stream = Assembly.GetExecutingAssembly().
 					GetManifestResourceStream("bridge.ui.Suits.bmp");
-				Bitmap bm = new Bitmap(info);
-				info.Close();
+				Bitmap bm = new Bitmap(stream);
+				stream.Close();
 
 				int imgHeight = bm.Height;
 
@@ -100,34 +100,34 @@ namespace bridge.ui
         }
         /// <summary>
         /// Main routine for automatic bidding. Only used as test
-		/// routine. Return -1 on error, the final contract otherwise.
+		/// routine. Return NotSet on error, the final contract otherwise.
         /// </summary>
         public static BidsEnum autoBid()
         {
-			Game currentGame = App.CurrentGame;
-            if(currentGame == null)
-				return (BidsEnum) (-1);
+			Game game = App.CurrentGame;
+            if(game == null)
+				return BidsEnum.NotSet;
 			// Clear old bids
-            currentGame.clearBidding();
-			currentGame.initBidder();
+            game.clearBidding();
+			game.initBidder();
 
-			Hand tmp = currentGame.getHand(currentGame.Dealer);
-			BidsEnum finalContract = (BidsEnum) (-1);
+			Hand hand = game.getHand(game.Dealer);
+			BidsEnum finalContract = BidsEnum.NotSet;
 			AddBidResultEnum rc = AddBidResultEnum.None;
 			while(true)
             {
                 String descr = null;
-				BidsEnum nextBid = tmp.bid(ref descr);
-                rc = currentGame.addBid(nextBid);
-                if((int)nextBid >= 1 && (int)nextBid <= 35)
+				BidsEnum nextBid = hand.bid(ref descr);
+                rc = game.addBid(nextBid);
+                if(nextBid >= BidsEnum.I1c && nextBid <= BidsEnum.I7NT)
                     finalContract = nextBid;
 				if(rc != AddBidResultEnum.Continue)
 					break;
-				tmp = tmp.HandOnLeft;
+				hand = hand.HandOnLeft;
             }
-			// Returns -1 unless the bidding ended normally.
+			// Returns NotSet unless the bidding ended normally.
 			if(rc != AddBidResultEnum.Completed)
-				return (BidsEnum) (-1);
+				return BidsEnum.NotSet;
 			return finalContract;
         }
         public static TextWriter Logger
@@ -175,13 +175,13 @@ namespace bridge.ui
         /// </summary>
         public static void newDeal(bool fRestart)
         {
-            Game currentGame = App.CurrentGame;
-            PositionEnum dealer = currentGame.Dealer;
+            Game game = App.CurrentGame;
+            PositionEnum dealer = game.Dealer;
 
             if(dealer == PositionEnum.NotSet)
                 dealer = PositionEnum.North;
 
-            TeamEnum vul = currentGame.Vulnerability;
+            TeamEnum vul = game.Vulnerability;
             if(!fRestart)
             {
                 dealer = (PositionEnum)((duplicateDealCount + 2) % 4);
@@ -190,7 +190,7 @@ namespace bridge.ui
             }
 
             int deal = Options.NextDealNumber;
-            currentGame.deal(dealer, vul, deal);
+            game.deal(dealer, vul, deal);
             // A fixed deal number advances by one, so the next deal is the following numbered one;
             // 0 stays random.
             if(deal > 0)

@@ -42,7 +42,7 @@ namespace bridge.ui
 		}
 		
 		private Hand curHand=null;
-		public AddBidResultEnum BidResut;
+		public AddBidResultEnum BidResult;
 		private DataRow curRow=null;
 		
 		private bool fAuto=false;
@@ -51,9 +51,9 @@ namespace bridge.ui
 		public BidDialog():base()
 		{
 			InitializeComponent();
-			initCustomeComponents();
+			initCustomComponents();
 		}
-		private void initCustomeComponents()
+		private void initCustomComponents()
 		{
 			dgBids = new InfoGrid();
 			dgBids.Location = new Point(4,56);
@@ -82,7 +82,7 @@ namespace bridge.ui
 		}
 		private void setState(AddBidResultEnum br)
 		{
-			BidResut = br;
+			BidResult = br;
 			
 			bool fSetWin = false;
 			// Passed-out and ended auctions disable the call buttons and turn Abort into Close;
@@ -155,16 +155,16 @@ namespace bridge.ui
 			// update the amount to top of the next to bid
 			if (be >= BidsEnum.I1c && be <= BidsEnum.I7NT)
 			{
-				int ns = BidHelpers.bidLevel(be);
+				int level = BidHelpers.bidLevel(be);
 				SuitEnum s = BidHelpers.trumpSuit(be);
 				
 				// After a suit call the spinner stays at that level, since a higher suit can still
 				// be called there; after NT the next legal call is one level up, e.g. 2NT leaves
 				// it at 3. After 7NT it stays at 7, the spinner's maximum.
-				if (s == SuitEnum.NoTrump && ns < 7)
-					ns ++; // show next level For NT
+				if (s == SuitEnum.NoTrump && level < 7)
+					level ++; // show next level For NT
 				
-				nudLevel.Value = ns;
+				nudLevel.Value = level;
 			}
 			// Lets the grid repaint between computer calls, because the whole auction runs inside
 			// one click handler.
@@ -439,15 +439,14 @@ namespace bridge.ui
 
 		private void btHint_Click(object sender, System.EventArgs e)
 		{
-			string sDebug = null;
-			BidsEnum bid; 
+			string explanation = null;
 			// Asks South's own bidder for its call without recording it; the returned explanation
 			// is shown as the hint text.
-			bid = curHand.bid(ref sDebug);
+			BidsEnum bid = curHand.bid(ref explanation);
 			string sComment = "No hint available";
-			if (sDebug!=null && sDebug.Length>0)
+			if (explanation!=null && explanation.Length>0)
 			{
-				sComment = sDebug; 
+				sComment = explanation; 
 			}
 			MessageBox.Show(sComment, 
 				string.Format("Hint: {0}", 

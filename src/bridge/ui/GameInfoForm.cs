@@ -18,7 +18,7 @@ namespace bridge.ui
 	{
 		private System.Windows.Forms.Label labDealer;
 		private System.Windows.Forms.Label labVul;
-		private Game gi;
+		private Game game;
 		private System.Windows.Forms.MainMenu mainMenu1;
 		private InfoGrid grBids;
 		private InfoGrid grPlays;
@@ -54,20 +54,20 @@ namespace bridge.ui
 		private void setControls()
 		{
 			// With no game set, the labels keep their designer text and the grids stay unbound.
-			if (gi==null)
+			if (game==null)
 				return;
-			grBids.DataSource = gi.Bids;
-			grPlays.DataSource = gi.Tricks;
-			labDealer.Text = string.Format("Dealer: {0}", gi.Dealer);
-			labVul.Text = string.Format("Vuln.: {0}", gi.Vulnerability);
+			grBids.DataSource = game.Bids;
+			grPlays.DataSource = game.Tricks;
+			labDealer.Text = string.Format("Dealer: {0}", game.Dealer);
+			labVul.Text = string.Format("Vuln.: {0}", game.Vulnerability);
 		}
 		
-		public db.Game GameInfo
+		public Game GameInfo
 		{
 			// Setting the game rebinds both grids and labels at once; there is no getter.
 			set
 			{
-				gi = value;
+				game = value;
 				setControls();
 			}
 		}

@@ -16,25 +16,25 @@ namespace bridge.ui
 		{
 			// Only a cell that holds an info object with a non-empty explanation opens a message;
 			// bid info and play info get different titles.
-			bridge.db.InfoTable ds =
+			bridge.db.InfoTable table =
 				this.DataSource as bridge.db.InfoTable;
 			int row = this.CurrentCell.RowNumber;
 			// The grid shows the table's default view, so its row numbers follow the view's sort;
 			// indexes outside the view's rows are ignored.
-			if(row < 0 || row >= ds.DefaultView.Count)
+			if(row < 0 || row >= table.DefaultView.Count)
 				return;
-			System.Data.DataRow dr = ds.DefaultView[row].Row;
+			System.Data.DataRow dr = table.DefaultView[row].Row;
 
-			bridge.db.BaseInfo bid = dr[this.CurrentCell.ColumnNumber] 
+			bridge.db.BaseInfo info = dr[this.CurrentCell.ColumnNumber] 
 				as bridge.db.BaseInfo;
-			if(bid == null)
+			if(info == null)
 				return;
-			if(bid.Explanation == null || bid.Explanation.Length == 0)
+			if(info.Explanation == null || info.Explanation.Length == 0)
 				return;
 
-			string title = (bid as bridge.db.BidInfo) != null ?
+			string title = info is bridge.db.BidInfo ?
 				"Bid info" : "Play info";
-			MessageBox.Show(bid.Explanation, title, 
+			MessageBox.Show(info.Explanation, title, 
 				MessageBoxButtons.OK, MessageBoxIcon.Information);
 		}
 	}

@@ -34,15 +34,15 @@ namespace bridge.ui
 			pp.charHeight = Math.Max(Math.Min(rowHeight / 2 - 4, colWidth - 5), 2);
 			setFont((int)(pp.charHeight * 72 / pp.gr.DpiY));
 			pp.font = textFont;
-			pp.cardSize = new Size(pp.MinWidth + 4, pp.MinHeigt);
+			pp.cardSize = new Size(pp.MinWidth + 4, pp.MinHeight);
 
 			int width = ClientSize.Width;
-			drawHand(PositionEnum.North, new Rectangle(0, top, width, pp.MinHeigt), true);
-			drawHand(PositionEnum.South, new Rectangle(0, bottom - pp.MinHeigt, width, pp.MinHeigt), true);
-			int sideTop = top + pp.MinHeigt + 2;
-			drawHand(PositionEnum.West, new Rectangle(4, sideTop, width / 2, 4 * pp.MinHeigt), false);
+			drawHand(PositionEnum.North, new Rectangle(0, top, width, pp.MinHeight), true);
+			drawHand(PositionEnum.South, new Rectangle(0, bottom - pp.MinHeight, width, pp.MinHeight), true);
+			int sideTop = top + pp.MinHeight + 2;
+			drawHand(PositionEnum.West, new Rectangle(4, sideTop, width / 2, 4 * pp.MinHeight), false);
 			int eastLeft = width - 8 - getLongestSuit(PositionEnum.East) * pp.MinWidth;
-			drawHand(PositionEnum.East, new Rectangle(eastLeft, sideTop, width - eastLeft, 4 * pp.MinHeigt), false);
+			drawHand(PositionEnum.East, new Rectangle(eastLeft, sideTop, width - eastLeft, 4 * pp.MinHeight), false);
 			drawCenter();
 			drawInfo();
 		}

@@ -20,7 +20,7 @@ namespace bridge.ui
 		MenuItem miGame;
 		ToolBar tbMain;
 		MainMenu mainMenu1;
-		MenuItem miView;
+		MenuItem miExtra;
         CmdItem ciViewInfo;
 		CmdItem ciReplay;
 		CmdItem ciRebid;
@@ -74,10 +74,10 @@ namespace bridge.ui
             // icon below.
             Stream s = Assembly.GetExecutingAssembly().GetManifestResourceStream
 				("bridge.ui.newdeal.ico");
-			Icon l_icon = new Icon(s);
+			Icon icon = new Icon(s);
 			s.Close();
             CmdItem.add(miGame, "Deal", 
-                new EventHandler(handleNewDeal), l_icon, tbMain);
+                new EventHandler(handleNewDeal), icon, tbMain);
             CmdItem.add(miGame, "-", null);
             CmdItem.add(miGame, "Options", miOptionsClick);
 		  
@@ -86,19 +86,19 @@ namespace bridge.ui
 
             s = Assembly.GetExecutingAssembly().GetManifestResourceStream
 					("bridge.ui.tbbInfo.ico");
-			l_icon = new Icon(s);
+			icon = new Icon(s);
 			s.Close();
-            ciViewInfo = CmdItem.add(miView, "View Info",
-                new EventHandler(viewInfoClick), l_icon, tbMain);
+            ciViewInfo = CmdItem.add(miExtra, "View Info",
+                new EventHandler(viewInfoClick), icon, tbMain);
 
 			// Set before the Extra items are added, so their popup handler sees a defined state.
 			appState = GameStateEnum.None;
 
-            ciRebid = CmdItem.add(miView, "Rebid", new EventHandler(doRebid));
-            ciReplay = CmdItem.add(miView, "Replay", new EventHandler(doReplay));
-            ciAutoBidPlay = CmdItem.add(miView, "Auto bid+play",
+            ciRebid = CmdItem.add(miExtra, "Rebid", new EventHandler(doRebid));
+            ciReplay = CmdItem.add(miExtra, "Replay", new EventHandler(doReplay));
+            ciAutoBidPlay = CmdItem.add(miExtra, "Auto bid+play",
                 new EventHandler(doAutoBidPlay));
-            ciAutoplay = CmdItem.add(miView, "Auto play",
+            ciAutoplay = CmdItem.add(miExtra, "Auto play",
                 new EventHandler(doAutoPlay));
 
 
@@ -153,7 +153,6 @@ namespace bridge.ui
 		public void doBidding(bool fAuto)
 		{
 			info = null;
-			Game game = App.CurrentGame;
 			BidDialog dg = FormCache.getForm(typeof(BidDialog)) as BidDialog;
 			dg.init(fAuto);
 			DialogResult dr = UIHelper.showDialog(dg, this);
@@ -165,7 +164,7 @@ namespace bridge.ui
 			}
 
 			App.CurrentGame.Bids = dg.Bids;
-			game = App.CurrentGame;
+			Game game = App.CurrentGame;
 			if(game.State == GameStateEnum.BidFinished)
 			{
 				AutoPlay = fAuto;
@@ -229,24 +228,24 @@ namespace bridge.ui
 		{
             this.mainMenu1 = new System.Windows.Forms.MainMenu();
             this.miGame = new System.Windows.Forms.MenuItem();
-            this.miView = new System.Windows.Forms.MenuItem();
+            this.miExtra = new System.Windows.Forms.MenuItem();
             this.tbMain = new System.Windows.Forms.ToolBar();
             this.btStop = new System.Windows.Forms.Button();
             // 
             // mainMenu1
             // 
             this.mainMenu1.MenuItems.Add(this.miGame);
-            this.mainMenu1.MenuItems.Add(this.miView);
+            this.mainMenu1.MenuItems.Add(this.miExtra);
             // 
             // miGame
             // 
             this.miGame.Text = "Game";
             this.miGame.Popup += new System.EventHandler(this.miGame_Popup);
             // 
-            // miView
+            // miExtra
             // 
-            this.miView.Text = "Extra";
-            this.miView.Popup += new System.EventHandler(this.miView_Popup);
+            this.miExtra.Text = "Extra";
+            this.miExtra.Popup += new System.EventHandler(this.miExtra_Popup);
             // 
             // btStop
             // 
@@ -296,11 +295,9 @@ namespace bridge.ui
 			if(BridgeHelpers.isSuitBlack(c.SuitValue))
 				b = Brushes.Black;
 
-			int extra = 0;
-			extra += 2;
-			// A face value of 8 gets a net offset of -2 instead of +2.
-			if(c.Value == 8)
-				extra -= 4;
+			// The ten (face value 8) is the only face of two characters; it starts 2 pixels to the
+			// left, the others 2 pixels to the right.
+			int extra = (c.Value == 8) ? -2 : 2;
 			pp.gr.DrawString(text, pp.font, b, p.X + extra, p.Y);
 
 			SizeF sf = pp.gr.MeasureString(text, pp.font);
@@ -348,7 +345,7 @@ namespace bridge.ui
 				return false;
 
 
-			// Wait for opening
+			// South plays North's cards when North-South hold the dummy, so North shows from the start.
 			if((pe == PositionEnum.North) && (game.DummyTeam == TeamEnum.NorthSouth))
 				return true;
 
@@ -393,7 +390,7 @@ namespace bridge.ui
 				else
 				{
 					p.X = r.Left;
-					p.Y += pp.MinHeigt;
+					p.Y += pp.MinHeight;
 				}
 			}
 		}
@@ -423,7 +420,7 @@ namespace bridge.ui
 			// right, each step 120% of a card's minimum size.
 			Point p = new Point(ClientSize.Width / 2, ClientSize.Height / 2);
 			int width = pp.MinWidth * 120 / 100;
-			int height = pp.MinHeigt * 120 / 100;
+			int height = pp.MinHeight * 120 / 100;
 			p.X -= width / 2;
 			p.Y -= height / 2;
 			p.Y += height;
@@ -445,7 +442,7 @@ namespace bridge.ui
 			Point p = new Point(4, ClientSize.Height * 65 / 100);
 
             float y = p.Y;
-			float yOffs = (float)infoFont.Size * 140f / 100f;
+			float yOffs = infoFont.Size * 140f / 100f;
 			Game game = App.CurrentGame;
 			String s = String.Format("{0} Decl: {1}", 
 				App.CurrentGame.ContractInfo.ContractString ,
@@ -577,7 +574,7 @@ namespace bridge.ui
 		private bool playCard(Card card, bool fComputer)
 		{
 			Game game = App.CurrentGame;
-			PositionEnum pe = App.CurrentGame.CurrentPlayer;
+			PositionEnum pe = game.CurrentPlayer;
 			PlayCardResultEnum rc = game.playCard(card, fComputer);
 			if(rc == PlayCardResultEnum.InvalidPlay)
 			{
@@ -651,7 +648,7 @@ namespace bridge.ui
 		{
 		}
 		#region Popups
-		private void miView_Popup(object sender, System.EventArgs e)
+		private void miExtra_Popup(object sender, System.EventArgs e)
 		{
 			ciReplay.Enabled = App.CurrentGame.State >= GameStateEnum.BidFinished;
 
@@ -680,7 +677,7 @@ namespace bridge.ui
             /// across and 28 down.
             /// </summary>
             public int MinWidth { get { return charHeight + 5; } }
-            public int MinHeigt { get { return 2 * (charHeight + 4); } }
+            public int MinHeight { get { return 2 * (charHeight + 4); } }
         }
         private void MainForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
